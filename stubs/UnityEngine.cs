@@ -121,7 +121,7 @@ public class GameObject : Object
     public Transform transform => (Transform)components[0];
     public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-    // Behaviours that have started hear of the change; the scripts toggle no parent of one.
+    // The object's started behaviours hear of a change; no script toggles the parent of a started one.
     public void SetActive(bool value)
     {
         bool was = activeInHierarchy;
