@@ -55,7 +55,6 @@ public class Level
 
         stats.gm = Make("gameManager").AddComponent<GameManager>();
         stats.gm.fader = Add<Animator>("fader");
-        stats.gm.Player = player;
         stats.lifeIndicator = Add<Image>("lifeBar");
         icon = Add<Image>("damageIcon");
         stats.damageIcon = icon.gameObject.AddComponent<tintDamage>();

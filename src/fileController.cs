@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
@@ -47,8 +48,8 @@ public class fileController : MonoBehaviour
                 succesparticle.SetActive(true);
                 // Destroy is deferred to end of frame, so the lines below still run.
                 Destroy(gameObject);
-                cameraShaker.StartCameraShake(0.1f);
-                cameraShaker.StopShake();
+                // The objective outlives this folder.
+                objective.StartCoroutine(Shake());
                 // Each folder must run this exactly once for the objective count to reach zero.
                 objective.folderAmmount -= 1;
             }
@@ -59,5 +60,12 @@ public class fileController : MonoBehaviour
             particles2.emissionRate = 0;
             circleIndicator.SetActive(false);
         }
+    }
+
+    IEnumerator Shake()
+    {
+        cameraShaker.StartCameraShake(0.1f);
+        yield return new WaitForSeconds(0.3f);
+        cameraShaker.StopShake();
     }
 }

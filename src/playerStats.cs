@@ -33,10 +33,8 @@ public class playerStats : MonoBehaviour
         {
 
             isalive = true;
-        } else
+        } else if (isalive)
         {
-            // Runs every frame while dead, so Death may start many times; the isalive check keeps
-            // the explosion to one.
             StartCoroutine("Death");
         }
     }

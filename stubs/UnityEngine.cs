@@ -1,6 +1,5 @@
 // A plain stand-in for the game engine, the host, which is not on these machines: the members the scripts
-// call, and the host's part (Engine.Step, Input.Press...) for the example and the tests. No rendering, no
-// real physics (the ground y = 0 is the one collider), no path finding, no scene files.
+// call, and the host's part (Engine.Step, Input.Press...) for the example and the tests.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

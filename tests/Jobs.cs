@@ -99,8 +99,13 @@ public class Jobs : Level
         Assert.False(stats.isalive || movement.enabled || gun.enabled);
         Assert.True(stats.anim.GetBool("Death"));
         Assert.Single(Engine.objects, o => o.name == "explosion(Clone)");
-        Wait(3.2f);
+        Wait(1.8f);
         Assert.True(stats.gm.fader.GetBool("FadeOut"));
+        // As if the fade used the trigger up:
+        stats.gm.fader.SetBool("FadeOut", false);
+        Wait(0.5f);
+        Assert.False(stats.gm.fader.GetBool("FadeOut"));
+        Wait(1);
         Assert.Equal(0, SceneManager.loaded);
         Assert.Equal(Color.white.ToString(), icon.color.ToString());
     }
