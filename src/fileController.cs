@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class fileController : MonoBehaviour
 {
     public Slider backupIndicator;
-    float RemainingTime;
+    float elapsedTime;
     public float backupTime;
     public string FileName;
     public TextMeshProUGUI fileNameUI;
@@ -34,11 +34,11 @@ public class fileController : MonoBehaviour
             circleIndicator.SetActive(true);
             backupIndicator.gameObject.SetActive(true);
             // Elapsed time is kept when the player leaves, so backup resumes rather than restarts.
-            RemainingTime += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
             particles1.emissionRate = 6;
             particles2.emissionRate = 6;
-            backupIndicator.value = RemainingTime;
-            if(RemainingTime >= backupTime)
+            backupIndicator.value = elapsedTime;
+            if(elapsedTime >= backupTime)
             {
                 // Disable then enable restarts the success effect so it replays at this folder's
                 // position.
